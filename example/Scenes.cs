@@ -165,11 +165,11 @@ public static class Scenes
 		{
 			// The boss stands still; a second portal has its own road.
 			Road("Portal2", "Portal2End", 2, robot, teleport, -18, -16, 0, -16, 18, -16).SecPortal = true;
-			var boss = Bot("Boss", destroyed, teleport, -8, -8, "Fire", "Fire2").GetComponent<Robot>();
+			var boss = Bot("Boss", destroyed, teleport, -9, 3, "Fire", "Fire2").GetComponent<Robot>();
 			boss.Boss = true;
 			boss.HP = 600;
 			boss.Award = 500;
-			var shield = Obj("Shield", boss.transform, -8, 0, -8);
+			var shield = Obj("Shield", boss.transform, -9, 0, 3);
 			shield.AddComponent<Renderer>();
 			shield.AddComponent<Shield>();
 		}

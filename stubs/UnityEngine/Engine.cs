@@ -112,14 +112,14 @@ namespace UnityEngine
 			if (next is int scene)
 				Load(scene);
 			frame++;
-			Physics.Step();
-			Mouse();
 			var scripts = Live<MonoBehaviour>().Where(s => s.enabled).ToList();
 			foreach (var s in scripts.Where(s => !s.started))
 			{
 				s.started = true;
 				s.Send("Start");
 			}
+			Physics.Step();
+			Mouse();
 			foreach (var s in scripts)
 				if (s.enabled && s.gameObject.Live)
 					s.Send("Update");
