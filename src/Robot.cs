@@ -29,8 +29,8 @@ public class Robot : MonoBehaviour {
 			// local up each frame.
 			transform.position += transform.up / 64 * Speed;
 		   // Reaching a waypoint adopts that waypoint's rotation, so each waypoint must face
-		   // toward the next one.
-		   if(Vector3.Distance(transform.position, WayPoints[CurWayPoint].position) < 0.5f){
+		   // toward the next one; past the last one the robot keeps that heading to the portal end.
+		   if(CurWayPoint < WayPoints.Length && Vector3.Distance(transform.position, WayPoints[CurWayPoint].position) < 0.5f){
 			CurWayPoint++;
 			transform.rotation = WayPoints[CurWayPoint-1].rotation;}
 		   if(Vector3.Distance(transform.position, PortalEnd.position) < 1.5f){

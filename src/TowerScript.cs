@@ -74,15 +74,15 @@ public class TowerScript : MonoBehaviour {
 		var Monsters = GameObject.FindGameObjectsWithTag("Monster").ToList();
 
 		foreach(var Monster in Monsters){
-		    // A distance of zero marks that no monster has been chosen yet, so the first one is
-		    // always taken.
-		    if(Vector3.Distance(Monster.transform.position, turretHead.position) < Distance || Distance == 0.0f){
+		    // Monsters closer than AMinD are skipped; a distance of zero marks that no monster has been
+		    // chosen yet, so the first one beyond AMinD is always taken.
+		    if(Vector3.Distance(Monster.transform.position, turretHead.position) > AMinD && (Vector3.Distance(Monster.transform.position, turretHead.position) < Distance || Distance == 0.0f)){
 			Distance = Vector3.Distance(Monster.transform.position, turretHead.position);
 			Target = Monster;
 			}
 		}
 		
-		// Only the nearest monster is checked against range; if it is too far, there is no target.
+		// Only the nearest monster beyond AMinD is checked against range; if it is too far, there is no target.
 		if(Distance > AMaxD){
 			Target = null;
 		}

@@ -120,6 +120,16 @@ public class BattleTests : Play
 	}
 
 	[Fact]
+	public void RobotsPastTheirLastWaypointStillReachThePortalEnd()
+	{
+		Load(3);
+		var spawn = Get<SpawnScript>("Portal");
+		spawn.WayPoints = spawn.WayPoints.SkipLast(1).ToArray();
+		Engine.Wait(610);
+		Until(() => Controller.MaxEscaped == 1);
+	}
+
+	[Fact]
 	public void TurretsShootRobotsForTheirAward()
 	{
 		Load(3);
