@@ -8,7 +8,7 @@ public class BombScript : MonoBehaviour {
 
 	public GameObject ExplosionPart;
 
-	private bool gonna;
+	private bool Landed;
 
 	private int Timer;
 
@@ -16,7 +16,7 @@ public class BombScript : MonoBehaviour {
 	void Update () {
 	
 		// Timer counts frames, not seconds, so the delay before removal depends on frame rate.
-		if (gonna)
+		if (Landed)
 			Timer++;
 
 		if (Timer > 1000)
@@ -27,7 +27,7 @@ public class BombScript : MonoBehaviour {
 	{
 		if (other.name == "Terrain")
 		{
-			gonna = true;
+			Landed = true;
 			// Every trigger contact with the object named "Terrain" spawns another explosion.
 			Instantiate(ExplosionPart,transform.position,new Quaternion(-90,0,0,90));
 		}
