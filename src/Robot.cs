@@ -12,13 +12,13 @@ public class Robot : MonoBehaviour {
 	
 	public int Speed = 4;
 	public int HP = 40;
-	private int HPC = 40;
+	private int StartHP = 40;
 	public int Award = 100;
 	
 	// Use this for initialization
 	void Start () {
 		Controller = GameObject.Find("Main Camera").GetComponent<CameraS>();
-		HPC = HP;
+		StartHP = HP;
 		SmokeParticle = transform.FindChild("Smoke").gameObject;
 	}
 	
@@ -42,17 +42,17 @@ public class Robot : MonoBehaviour {
 			Controller.MaxEscaped ++;
 			Destroy(gameObject);
 		}}
-		// HPC holds the starting HP, so smoke begins below half of it, for example below 20 of 40.
-		if(HP < HPC/2 && !SmokeParticle.GetComponent<ParticleSystem>().isPlaying){
+		// Smoke begins below half of the starting HP, for example below 20 of 40.
+		if(HP < StartHP/2 && !SmokeParticle.GetComponent<ParticleSystem>().isPlaying){
 			SmokeParticle.GetComponent<ParticleSystem>().Play();
 		}
 		if(Boss){
 		   // Boss fire starts below two thirds of starting HP, and the second fire below one
 		   // third.
-		   if(HP < HPC/1.5 && !transform.FindChild("Fire").GetComponent<ParticleSystem>().isPlaying){
+		   if(HP < StartHP/1.5 && !transform.FindChild("Fire").GetComponent<ParticleSystem>().isPlaying){
 				transform.FindChild("Fire").GetComponent<ParticleSystem>().Play();
 			}
-		   if(HP < HPC/3 && !transform.FindChild("Fire2").GetComponent<ParticleSystem>().isPlaying){
+		   if(HP < StartHP/3 && !transform.FindChild("Fire2").GetComponent<ParticleSystem>().isPlaying){
 				transform.FindChild("Fire2").GetComponent<ParticleSystem>().Play();
 			}
 		}
