@@ -222,7 +222,7 @@ public class GUIBuild : MonoBehaviour {
 					Controller.BuiltMode = false;
 					int a = Random.Range(0,WayPoints.Length);
 					Instantiate(Bomb,WayPoints[a].position + new Vector3(0,6,0),new Quaternion(90,0,0,90));
-					int b = Random.Range(0,WayPoints.Length);;
+					int b = Random.Range(0,WayPoints.Length);
 
 					// If the second pick matches the first, the next waypoint is used, or the
 					// previous one at the end, so two drones never share a point when there are at
